@@ -109,11 +109,11 @@ namespace OverLibWrapper {
 
 		// used for importing from a file
 		public OverlibCommand( string cmdName, object[] values ) {
-			// The table is keyed by lower-case name; line 85 lowers the name before the lookup.
+			// The table is keyed by lower-case name, so the name is lowered for the lookup.
 			// Level, type and special-case are taken from the registered option. The parent is not
 			// set and stays null.
 			Hashtable cmds = OverlibCommands.CommandTable("name" );
-			if ( cmds.ContainsKey( cmdName ) ) {
+			if ( cmds.ContainsKey( cmdName.ToLower() ) ) {
 
 				OverlibCommand overlibCmd = (OverlibCommand)cmds[ cmdName.ToLower() ];
 				_cmdName = cmdName.ToUpper();
@@ -364,6 +364,8 @@ namespace OverLibWrapper {
 				return sbCommand.ToString();
 
 			sbCommand.Append( _cmdName.ToUpper() );
+			if ( _values == null )
+				return sbCommand.ToString();
 
 			// A single string or int takes the short path. A string is escaped only for Text and
 			// Color types, through CommandTextValue.
@@ -518,8 +520,9 @@ namespace OverLibWrapper {
 			if ( !finalString.StartsWith( "'" ) )
 				finalString = finalString.Insert( 0, "'" );
 			// This test runs after the escaping. If the last character was an escaped quote, the
-			// string already ends with "'" and no closing quote is added.
-			if ( !finalString.EndsWith( "'" ) )
+			// string already ends with "'" and no closing quote is added. An empty value is a lone
+			// "'" here and still gets its closing quote.
+			if ( finalString.Length == 1 || !finalString.EndsWith( "'" ) )
 				finalString = finalString + "'";
 			return( finalString );
 		}
@@ -1294,8 +1297,8 @@ namespace OverLibWrapper {
 			closeStyle = new OverlibCommand( "CLOSESTYLE", OverlibCommandType.QText, OverlibCommandLevel.PlugIn, CSSStyle , false );
 			closeWeight  = new OverlibCommand( "CLOSEWEIGHT", OverlibCommandType.QText, OverlibCommandLevel.PlugIn, CSSStyle , false );
 		
-			// These two are at level PlugIn with type Other and no values array. ToString reads
-			// _values.Length, so it needs values to be set first.
+			// These two are at level PlugIn with type Other and no values array until parsing
+			// gives them the flags that follow them.
 			setOn = new OverlibCommand( "SETON", OverlibCommandType.Other, OverlibCommandLevel.PlugIn, Empty , false );
 			setOff = new OverlibCommand( "SETOFF", OverlibCommandType.Other, OverlibCommandLevel.PlugIn, Empty , false );
 

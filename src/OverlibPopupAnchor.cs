@@ -83,9 +83,6 @@ namespace OverLibWrapper
 
 		public OverlibPopupAnchor()
 		{
-			// ID is usually still null during construction, so Title starts out null here rather
-			// than as the control's ID.
-			this._title = this.ID;
 			popup = new OverlibPopup();
 		}
 
@@ -97,15 +94,23 @@ namespace OverLibWrapper
 			{
 				IDesignerHost host=(IDesignerHost)Site.GetService(typeof(IDesignerHost));
 				IDesigner designer=host.GetDesigner(this);
-				ProjectController pc = new ProjectController((ControlDesigner)designer);
-				
-				bool filesFound = pc.CheckFilesExist("overLIBScripts",".js");
-				if (!pc.CheckKeyExists("overLIBLocation"))
-					pc.WriteWebConfigKey("overLIBScripts", "overLIBLocation", comment);
-				if (!filesFound && !Directory.Exists(pc.GetCurrentWebProjectPath() + @"\overLIBScripts"))
-					pc.InsertFilesIntoProject("overLIBScripts",".js","overLIBLocation", pc.GetCurrentWebProjectPath() + @"\overLIBScripts", comment);
+				PrepareProject((ControlDesigner)designer);
 			}
 			base.OnInit (e);
+		}
+
+		/// <summary>
+		/// Also run by OverlibPageAnchorDesigner when an OverlibPageControl is placed.
+		/// </summary>
+		internal static void PrepareProject(ControlDesigner owner)
+		{
+			ProjectController pc = new ProjectController(owner);
+			
+			bool filesFound = pc.CheckFilesExist("overLIBScripts",".js");
+			if (!pc.CheckKeyExists("overLIBLocation"))
+				pc.WriteWebConfigKey("overLIBScripts", "overLIBLocation", comment);
+			if (!filesFound && !Directory.Exists(pc.GetCurrentWebProjectPath() + @"\overLIBScripts"))
+				pc.InsertFilesIntoProject("overLIBScripts",".js","overLIBLocation", pc.GetCurrentWebProjectPath() + @"\overLIBScripts", comment);
 		}
 
 		/// <summary>

@@ -629,7 +629,7 @@ namespace OverLibWrapper.Design
 					// The parent is inserted at the child's index so it comes before the child in
 					// the generated command string.
 					currentCommands.Insert(index,parent);
-					currentCommandListBox.Items.Add(parent.CommandName);
+					currentCommandListBox.Items.Insert(index, parent.CommandName);
 					availableCommandListBox.Items.Remove(parent.CommandName);
 				}
 			}
@@ -675,6 +675,7 @@ namespace OverLibWrapper.Design
 						{
 							currentCommands.Remove(parent);
 							availableCommandListBox.Items.Add(parent.CommandName);
+							currentCommandListBox.Items.Remove(parent.CommandName);
 
 							// Iterates over a copy, because removing from currentCommands while
 							// enumerating it would invalidate the enumerator.
@@ -683,10 +684,11 @@ namespace OverLibWrapper.Design
 
 							foreach(OverlibCommand oc in collection)
 							{
-								if(oc.ParentCommand.Equals(parent))
+								if(oc.ParentCommand.Equals(parent) && !oc.Equals(removeCommand))
 								{
 									currentCommands.Remove(oc);
 									availableCommandListBox.Items.Add(oc.CommandName);
+									currentCommandListBox.Items.Remove(oc.CommandName);
 								}
 							}
 						}

@@ -211,7 +211,8 @@ namespace OverLibWrapper.Design
 								if(m.Groups["content"].ToString().Trim().Length != 0)
 									sb.Append(m.Groups["content"].ToString().Trim());
 
-								
+								// PopupText puts this text back in front of the table.
+								originalText = m.Groups["content"].ToString().Trim();
 								_table = new Table();
 								_table.Attributes.Remove("border");
 								_table.Attributes.Clear();
