@@ -1,0 +1,6 @@
+/*
+ * Stand-in for overLIB's overlib_cssstyle.js: defines the command names of that plug-in.
+ */
+olDefine(["CSSSTYLE", "PADUNIT", "HEIGHTUNIT", "WIDTHUNIT", "TEXTDECORATION", "TEXTSTYLE", "TEXTWEIGHT",
+	"CAPTIONSIZEUNIT", "CAPTIONDECORATION", "CAPTIONSTYLE", "CAPTIONWEIGHT", "CLOSESIZEUNIT", "CLOSEDECORATION",
+	"CLOSESTYLE", "CLOSEWEIGHT"]);
