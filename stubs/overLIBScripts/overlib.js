@@ -23,10 +23,13 @@ olDefine(["STICKY", "LEFT", "RIGHT", "CENTER", "ABOVE", "BELOW", "AUTOSTATUS", "
 	"CAPTIONFONTCLASS", "CLOSEFONTCLASS", "CAPTION", "CLOSETEXT", "CLOSETITLE", "STATUS",
 	"USEOVERTWO"]);
 
-document.addEventListener("mousemove", function (e) {
+// Capture runs before the element's own handler, so overlib() sees where the pointer is.
+function olTrack(e) {
 	olMouseX = e.pageX;
 	olMouseY = e.pageY;
-});
+}
+document.addEventListener("mousemove", olTrack, true);
+document.addEventListener("mouseover", olTrack, true);
 
 // Reads command, value, value, ... runs into options; a flag gets true.
 function olOptions(args, start, options) {
