@@ -241,7 +241,7 @@ namespace OverLibWrapper
 				// non-core commands; Other returns an empty list.
 				if( level == OverlibCommandLevel.Core && oc.IsCoreCommand)
 					names.Add(oc.CommandName);
-				else if(oc.IsCoreCommand == false && level != OverlibCommandLevel.Other)
+				else if(oc.IsCoreCommand == false && level != OverlibCommandLevel.Other && level != OverlibCommandLevel.Core)
 					names.Add(oc.CommandName);
 			}
 
