@@ -53,15 +53,95 @@ namespace OverLibWrapper.Tests
 	{
 		static Site site = new Site("/ol");
 
-		[Fact]
-		public void PageControlLinksPopupsAndScripts()
+		static string Render(Site on, string form)
 		{
-			string html = site.Render(
+			return HttpUtility.HtmlDecode(on.Render(form));
+		}
+
+		static void InOrder(string html, params string[] parts)
+		{
+			int at = 0;
+			foreach(string part in parts)
+			{
+				at = html.IndexOf(part, at);
+				Assert.True(at >= 0, part + " missing or out of order in " + html);
+			}
+		}
+
+		[Fact]
+		public void PageControlLinksPopupsAndWritesScripts()
+		{
+			string html = Render(site,
 				"<ol:OverlibPageControl id=\"pc\" runat=\"server\" PageDefaults=\"WIDTH,250\">" +
 				"<OverlibPopup Text=\"Hello\" Commands=\"SHADOW,CAPTION,'Hi'\" ControlLink=\"lbl\" EventType=\"OnMouseOver\" />" +
 				"</ol:OverlibPageControl><asp:Label id=\"lbl\" runat=\"server\" Text=\"L\" />");
-			Console.WriteLine(html);
-			Assert.Contains("<div id=\"overDiv\"", html);
+			InOrder(html, "<div id=\"overDiv\"", "src=\"/ol/overlib.js\"", "overlib_pagedefaults(WIDTH,250);",
+				"src=\"/ol/overlib_hideform.js\"", "src=\"/ol/overlib_shadow.js\"",
+				"<span id=\"lbl\" onmouseover=\"overlib('Hello',SHADOW,CAPTION,'Hi');\" onmouseout=\"nd();\"");
+			Assert.Contains("background-color:Beige;color:Blue;text-decoration:underline;", html);
+		}
+
+		[Fact]
+		public void AnchorRendersAPopupLink()
+		{
+			string html = Render(site, "<ol:OverlibPopupAnchor id=\"a1\" runat=\"server\" Title=\"Help\" Href=\"help.htm\" " +
+				"PopupText=\"It's here\" OverlibCommands=\"DRAGGABLE,CAPTION,'A'\" />");
+			InOrder(html, "<div id=\"overDiv\"", "src=\"/ol/overlib.js\"", "src=\"/ol/overlib_hideform.js\"",
+				"src=\"/ol/overlib_draggable.js\"",
+				"<a href=\"help.htm\" onmouseover=\"overlib('It\\'s here',DRAGGABLE,CAPTION,'A');\" onmouseout=\"nd();\">Help</a>");
+		}
+
+		[Fact]
+		public void PluginScriptsOfDefaultsAndPopupsAreListedOnce()
+		{
+			string html = Render(site,
+				"<ol:OverlibPageControl id=\"pc\" runat=\"server\" PageDefaults=\"SHADOW,DRAGGABLE\">" +
+				"<OverlibPopup Text=\"A\" Commands=\"SHADOWX,2\" ControlLink=\"tb1\" />" +
+				"<OverlibPopup Text=\"B\" Commands=\"FRAME,'top'\" ControlLink=\"tb2\" />" +
+				"</ol:OverlibPageControl><asp:TextBox id=\"tb1\" runat=\"server\" /><asp:TextBox id=\"tb2\" runat=\"server\" />");
+			Assert.Equal(html.IndexOf("overlib_shadow.js"), html.LastIndexOf("overlib_shadow.js"));
+			Assert.Contains("src=\"/ol/overlib_draggable.js\"", html);
+			Assert.Contains("src=\"/ol/overlib_crossframe.js\"", html);
+		}
+
+		[Fact]
+		public void OnClickPopupsAndExistingHandlers()
+		{
+			string html = Render(site,
+				"<ol:OverlibPageControl id=\"pc\" runat=\"server\">" +
+				"<OverlibPopup Text=\"T\" ControlLink=\"tb1\" EventType=\"OnClick\" />" +
+				"<OverlibPopup Text=\"U\" ControlLink=\"tb2\" EventType=\"OnClick\" />" +
+				"</ol:OverlibPageControl><asp:TextBox id=\"tb1\" runat=\"server\" /><asp:TextBox id=\"tb2\" runat=\"server\" onclick=\"keep();\" />");
+			Assert.Contains("id=\"tb1\" onclick=\"overlib('T');\" onmouseout=\"nd();\" />", html);
+			Assert.Contains("id=\"tb2\" onclick=\"keep();\" />", html);
+			Assert.DoesNotContain("text-decoration", html);
+		}
+
+		[Fact]
+		public void InnerAnchorAndAnchorWithoutTitle()
+		{
+			string html = Render(site,
+				"<ol:OverlibPopupAnchor id=\"in\" runat=\"server\" Title=\"In\" PopupText=\"P\" OverlibCommands=\"STICKY\" " +
+				"EventType=\"OnClick\" IsInnerPopupAnchor=\"true\" /><ol:OverlibPopupAnchor id=\"plain\" runat=\"server\" />");
+			Assert.Contains("<a href=\"javascript:void(0);\" onclick=\"overlib2('P',STICKY);\" onmouseout=\"nd2();\">In</a>", html);
+			Assert.Contains("<a href=\"javascript:void(0);\">plain</a>", html);
+		}
+
+		[Fact]
+		public void BlankLocationStopsThePage()
+		{
+			Site blank = new Site(" ");
+			string message = "The web.config setting for overLIBLocation is missing";
+			Assert.Contains(message, Render(blank, "<ol:OverlibPageControl id=\"pc\" runat=\"server\">" +
+				"<OverlibPopup Text=\"T\" ControlLink=\"tb\" /></ol:OverlibPageControl><asp:TextBox id=\"tb\" runat=\"server\" />"));
+			Assert.Contains(message, Render(blank, "<ol:OverlibPopupAnchor id=\"a\" runat=\"server\" />"));
+		}
+
+		[Fact]
+		public void UnknownControlLinkStopsThePage()
+		{
+			Assert.Contains("The control doesn't exist or the value that should be a control on the page is invalid", Render(site,
+				"<ol:OverlibPageControl id=\"pc\" runat=\"server\"><OverlibPopup Text=\"T\" ControlLink=\"nothere\" /></ol:OverlibPageControl>"));
 		}
 	}
 }
