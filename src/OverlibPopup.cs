@@ -215,12 +215,11 @@ namespace OverLibWrapper
 			else
 				popup.Append("overlib2(");
 
-			// Text is wrapped in single quotes without escaping, so a quote inside the text breaks
-			// the generated script.
+			// Text is escaped and wrapped in single quotes, as OverlibPopupAnchor does.
 			if(this._tipCommands.Trim().Length > 0 && this._tipText.Trim().Length > 0)
-				popup.Append("'" + this._tipText + "'," + this._tipCommands + ");");
+				popup.Append("'" + OverlibPopupAnchor.EscapeScriptString(this._tipText) + "'," + this._tipCommands + ");");
 			else if (this._tipText.Trim().Length > 0 && this._tipCommands.Trim().Length==0)
-				popup.Append("'" + this._tipText + "');");
+				popup.Append("'" + OverlibPopupAnchor.EscapeScriptString(this._tipText) + "');");
 			else if (this._tipText.Trim().Length==0 && this._tipCommands.Trim().Length > 0)
 				popup.Append(this._tipCommands + ");");
 
@@ -327,8 +326,7 @@ namespace OverLibWrapper
 
 			_occ.Add(cmd);
 
-			// Adding a command rewrites the string from the collection; RemoveCommand below does
-			// not, so the two can drift apart.
+			// Adding a command rewrites the string from the collection, as RemoveCommand does.
 			_tipCommands = _occ.ToString();
 		}
 		#endregion
@@ -341,6 +339,8 @@ namespace OverLibWrapper
 		{
 			if(cmd!=null && _occ.Contains(cmd))
 				_occ.Remove(cmd);
+
+			_tipCommands = _occ.ToString();
 		}
 		#endregion
 		#endregion

@@ -345,7 +345,7 @@ namespace OverLibWrapper
 		/// Makes the text fit inside a single-quoted JavaScript literal. For example, it's on\nnew
 		/// becomes it\'s on\\nnew. Null becomes an empty string.
 		/// </summary>
-		private static string EscapeScriptString(string value)
+		internal static string EscapeScriptString(string value)
 		{
 			if (value == null)
 				return "";

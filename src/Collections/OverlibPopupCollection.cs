@@ -10,7 +10,7 @@ using System.Reflection;
 
 namespace OverLibWrapper.Collections
 {
-	[TypeConverter(typeof(CollectionConverter)), 
+	[TypeConverter(typeof(OverlibPopupCollectionConverter)), 
 		Editor(typeof(CollectionEditor), typeof(UITypeEditor))]
 	public class OverlibPopupCollection : CollectionWithEvents
 	{

@@ -673,9 +673,9 @@ namespace OverLibWrapper.Design
 						//
 						if(MessageBox.Show("Dependent Commands will be removed") == DialogResult.OK)
 						{
+							currentCommandListBox.Items.Remove(parent.CommandName);
 							currentCommands.Remove(parent);
 							availableCommandListBox.Items.Add(parent.CommandName);
-							currentCommandListBox.Items.Remove(parent.CommandName);
 
 							// Iterates over a copy, because removing from currentCommands while
 							// enumerating it would invalidate the enumerator.
@@ -686,9 +686,9 @@ namespace OverLibWrapper.Design
 							{
 								if(oc.ParentCommand.Equals(parent) && !oc.Equals(removeCommand))
 								{
+									currentCommandListBox.Items.Remove(oc.CommandName);
 									currentCommands.Remove(oc);
 									availableCommandListBox.Items.Add(oc.CommandName);
-									currentCommandListBox.Items.Remove(oc.CommandName);
 								}
 							}
 						}

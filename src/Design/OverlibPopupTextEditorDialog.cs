@@ -136,8 +136,8 @@ namespace OverLibWrapper.Design
 		{
 			get
 			{
-				// Flattens the text to one line and turns each double quote into a backslash plus
-				// a single quote, so <td class="x"> becomes <td class=\'x\'>.
+				// Flattens the text to one line; quotes are kept, since both controls escape the
+				// text for the page's script.
 				return FormatText(PopupRichTextBox.Text);
 			}
 			set
@@ -158,7 +158,6 @@ namespace OverLibWrapper.Design
 			text = text.Replace("\n", "");
 			text = text.Replace("\t", "");
 			text = text.Replace("\r", "");
-			text = text.Replace("\"", "\\'");
 			return text;
 		}
 		#endregion

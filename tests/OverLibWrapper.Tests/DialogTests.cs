@@ -226,6 +226,19 @@ namespace OverLibWrapper.Tests
 				foreach(string name in new string[]{"SHADOW", "SHADOWX", "SHADOWY"})
 					Assert.Equal(1, Count(available, name));
 			}
+			using(OverlibCommandEditorDialog dialog = Open("WIDTH,150,SHADOW,SHADOWX,6"))
+			{
+				Select(dialog, "SHADOWX");
+				OnNextForm(delegate(Form box)
+				{
+					foreach(Control button in box.Controls)
+						if(button.Text == "OK")
+							((Button)button).PerformClick();
+				});
+				Get<Button>(dialog, "removeButton").PerformClick();
+				Assert.Equal("WIDTH,150", dialog.CommandString);
+				AssertInStep(dialog);
+			}
 		}
 
 		[Fact]
@@ -250,7 +263,7 @@ namespace OverLibWrapper.Tests
 				Get<Button>(form, "addRowButton").PerformClick();
 				Get<Button>(form, "okButton").PerformClick();
 			});
-			Assert.Equal(@"Hi<table width=\'100\'><tr><td>A</td></tr><tr></tr></table>",
+			Assert.Equal("Hi<table width=\"100\"><tr><td>A</td></tr><tr></tr></table>",
 				new OverlibPopupTextEditor().EditValue(null, null, "Hi<table width=100><tr><td>A</td></tr></table>"));
 			Assert.False(addTable);
 

@@ -73,11 +73,11 @@ namespace OverLibWrapper.Tests
 		{
 			string html = Render(site,
 				"<ol:OverlibPageControl id=\"pc\" runat=\"server\" PageDefaults=\"WIDTH,250\">" +
-				"<OverlibPopup Text=\"Hello\" Commands=\"SHADOW,CAPTION,'Hi'\" ControlLink=\"lbl\" EventType=\"OnMouseOver\" />" +
+				"<OverlibPopup Text=\"It's here\" Commands=\"SHADOW,CAPTION,'Hi'\" ControlLink=\"lbl\" EventType=\"OnMouseOver\" />" +
 				"</ol:OverlibPageControl><asp:Label id=\"lbl\" runat=\"server\" Text=\"L\" />");
 			InOrder(html, "<div id=\"overDiv\"", "src=\"/ol/overlib.js\"", "overlib_pagedefaults(WIDTH,250);",
 				"src=\"/ol/overlib_hideform.js\"", "src=\"/ol/overlib_shadow.js\"",
-				"<span id=\"lbl\" onmouseover=\"overlib('Hello',SHADOW,CAPTION,'Hi');\" onmouseout=\"nd();\"");
+				"<span id=\"lbl\" onmouseover=\"overlib('It\\'s here',SHADOW,CAPTION,'Hi');\" onmouseout=\"nd();\"");
 			Assert.Contains("background-color:Beige;color:Blue;text-decoration:underline;", html);
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using OverLibWrapper;
 using OverLibWrapper.Collections;
@@ -46,6 +47,7 @@ namespace OverLibWrapper.Tests
 
 			popup.RemoveCommand(OverlibCommand.Sticky);
 			Assert.Single(popup.TipCommandCollection);
+			Assert.Equal("BORDER,3", popup.Commands);
 		}
 
 		[Fact]
@@ -82,7 +84,7 @@ namespace OverLibWrapper.Tests
 			popups.Insert(0, first);
 			Assert.True(popups.Contains(second));
 
-			OverlibPopupCollectionConverter converter = new OverlibPopupCollectionConverter();
+			TypeConverter converter = TypeDescriptor.GetConverter(popups);
 			Assert.True(converter.CanConvertFrom(null, typeof(string)));
 			InstanceDescriptor descriptor = (InstanceDescriptor)converter.ConvertTo(null, null, popups, typeof(InstanceDescriptor));
 			OverlibPopupCollection copy = (OverlibPopupCollection)descriptor.Invoke();
