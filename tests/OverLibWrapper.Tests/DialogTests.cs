@@ -61,6 +61,21 @@ namespace OverLibWrapper.Tests
 			Get<ListBox>(dialog, "currentCommandListBox").SelectedItem = name;
 		}
 
+		/// <summary>
+		/// Removes a child whose parent is in use, answering OK to the warning.
+		/// </summary>
+		static void RemoveFamily(Form dialog, string name)
+		{
+			Select(dialog, name);
+			OnNextForm(delegate(Form box)
+			{
+				foreach(Control button in box.Controls)
+					if(button.Text == "OK")
+						((Button)button).PerformClick();
+			});
+			Get<Button>(dialog, "removeButton").PerformClick();
+		}
+
 		static int Count(ListBox list, string name)
 		{
 			int count = 0;
@@ -212,14 +227,7 @@ namespace OverLibWrapper.Tests
 		{
 			using(OverlibCommandEditorDialog dialog = Open("SHADOW,SHADOWX,5,SHADOWY,6,WIDTH,100"))
 			{
-				Select(dialog, "SHADOWX");
-				OnNextForm(delegate(Form box)
-				{
-					foreach(Control button in box.Controls)
-						if(button.Text == "OK")
-							((Button)button).PerformClick();
-				});
-				Get<Button>(dialog, "removeButton").PerformClick();
+				RemoveFamily(dialog, "SHADOWX");
 				Assert.Equal("WIDTH,100", dialog.CommandString);
 				AssertInStep(dialog);
 				ListBox available = Get<ListBox>(dialog, "availableCommandListBox");
@@ -228,14 +236,7 @@ namespace OverLibWrapper.Tests
 			}
 			using(OverlibCommandEditorDialog dialog = Open("WIDTH,150,SHADOW,SHADOWX,6"))
 			{
-				Select(dialog, "SHADOWX");
-				OnNextForm(delegate(Form box)
-				{
-					foreach(Control button in box.Controls)
-						if(button.Text == "OK")
-							((Button)button).PerformClick();
-				});
-				Get<Button>(dialog, "removeButton").PerformClick();
+				RemoveFamily(dialog, "SHADOWX");
 				Assert.Equal("WIDTH,150", dialog.CommandString);
 				AssertInStep(dialog);
 			}
