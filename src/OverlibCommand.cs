@@ -262,7 +262,7 @@ namespace OverLibWrapper {
 			get { 
 				int returnValue = Int32.MinValue;
 
-				if ( _values.Length == 0 )
+				if ( _values == null || _values.Length == 0 )
 					return returnValue;
 				else {
 					try {

@@ -155,9 +155,11 @@ namespace OverLibWrapper
 			get
 			{
 				// Initialization is keyed on an empty collection, so if the collection is ever
-				// emptied the full list is added again on the next read.
-				if(occ.Count==0)
-					Initialize();
+				// emptied the full list is added again on the next read. The lock keeps a second
+				// caller from filling it too, or reading it half filled.
+				lock(occ)
+					if(occ.Count==0)
+						Initialize();
 
 				return occ;
 			}
@@ -276,8 +278,9 @@ namespace OverLibWrapper
 		{
 			Hashtable ht = new Hashtable();
 			
-			if(occ.Count==0)
-				Initialize();
+			lock(occ)
+				if(occ.Count==0)
+					Initialize();
 
 			try
 			{
@@ -351,9 +354,9 @@ namespace OverLibWrapper
 				string current = cmds[i].ToLower().Trim();
 				if(commands.ContainsKey(current))
 				{
-					// This is the shared instance from the static collection, so assigning
-					// CommandValues below changes it for every other holder of that command.
-					OverlibCommand ocs = (OverlibCommand) commands[current];
+					// A copy of the shared instance from the static collection, so assigning
+					// CommandValues below changes no other holder of that command.
+					OverlibCommand ocs = new OverlibCommand((OverlibCommand) commands[current]);
 
 					if(ocs.CommandType != OverlibCommandType.Flag)
 					{
@@ -367,9 +370,8 @@ namespace OverLibWrapper
 							// values STICKY and LEFT.
 							if( ocs.CommandName.ToLower() == "seton" || ocs.CommandName.ToLower() == "setoff")
 							{
-								// Reading cmds[j] assumes a token follows; a trailing SETON or
-								// SETOFF throws IndexOutOfRangeException.
-								string check = cmds[j].ToLower().Trim();
+								// A trailing SETON or SETOFF takes no values.
+								string check = j < cmds.Length ? cmds[j].ToLower().Trim() : "";
 								while(commands.Contains(check))
 								{
 									
@@ -390,9 +392,9 @@ namespace OverLibWrapper
 						{
 							// Other non-flag commands take every following token up to the next
 							// known command name, for example "WIDTH,200,STICKY" gives WIDTH the
-							// value 200. A trailing value command throws here for the same reason.
-							string check = cmds[j].ToLower().Trim();
-							while(!commands.Contains(check))
+							// value 200. A trailing value command takes no values.
+							string check = j < cmds.Length ? cmds[j].ToLower().Trim() : "";
+							while(j < cmds.Length && !commands.Contains(check))
 							{
 								values.Add(cmds[j++]);
 								if( j < cmds.Length)
@@ -440,9 +442,8 @@ namespace OverLibWrapper
 				if(parent != OverlibCommand.Empty)
 					check = collection.Contains(parent);
 
-				// A command with no parent leaves check false, so the Empty parent is inserted
-				// ahead of it.
-				if(!check)
+				// A command with no parent gets nothing inserted ahead of it.
+				if(!check && parent != OverlibCommand.Empty)
 				{
 					int pos = collection.IndexOf(oc);
 					collection.Insert(pos, parent);

@@ -59,11 +59,11 @@ namespace OverLibWrapper
 
 
 		/// <summary>
-		/// The given page is added as a child control of this control.
+		/// This control is added as a child control of the given page.
 		/// </summary>
 		public OverlibPageControl(Page page):this()
 		{
-			this.Controls.Add(page);
+			page.Controls.Add(this);
 		}
 		#endregion
 		#region Properties
@@ -100,7 +100,7 @@ namespace OverLibWrapper
 		[
 		Category("Page"),
 		Description("Determines the defaults for the page all subsequent calls to the scripts will have these options as defaults"),
-		DefaultValue(""),
+		DefaultValue("STICKY, MOUSEOFF"),
 		Editor(typeof(OverLibWrapper.Design.OverlibCommandEditor), typeof(System.Drawing.Design.UITypeEditor)),
 		Bindable(false)
 		]
@@ -165,6 +165,7 @@ namespace OverLibWrapper
 		#region OnPreRender
 		protected override void OnPreRender(EventArgs e)
 		{
+			base.OnPreRender(e);
 			// With no tips, no scripts are emitted and the config setting is not required.
 			if(this._tips.Count==0)
 				return;
@@ -180,7 +181,8 @@ namespace OverLibWrapper
 
 			string regsb		= "overLIBScripts";
 			// The key limits the script block to one registration per page, even with several of
-			// these controls; a later control's defaults and plugins are then not emitted.
+			// these controls; a later control's defaults are then not emitted. Each plugin file
+			// has its own key, so every control's plugins are emitted once.
 			if(!this.Page.IsClientScriptBlockRegistered(regsb))
 			{
 				// all the javascript link definitions
@@ -204,23 +206,23 @@ namespace OverLibWrapper
 				// link to the form fix page
 				sb.Append("\n<script type=\"text/javascript\" language=\"Javascript\" src=\"" + _overlibCoreLocation + "overlib_hideform.js\"></script>");
 
-				// link to the plugin files
-				foreach(string s in plugins)
-					sb.Append("\n<script type=\"text/javascript\" language=\"javascript\" src=\"" + _overlibCoreLocation + s + "\"></script>");
-
 				this.Page.RegisterClientScriptBlock(regsb, sb.ToString());
 			}
+
+			// link to the plugin files
+			foreach(string s in plugins)
+				if(!this.Page.IsClientScriptBlockRegistered(s))
+					this.Page.RegisterClientScriptBlock(s, "\n<script type=\"text/javascript\" language=\"javascript\" src=\"" + _overlibCoreLocation + s + "\"></script>");
 
 			// iterate over the popups and assign them to the correct controls
 			foreach(OverlibPopup ep in this._tips)
 			{
-				// The cast throws InvalidCastException when the found control is not a WebControl,
-				// before the null check below.
-				WebControl wc = (WebControl)Page.FindControl(ep.ControlLink);
+				// A found control that is not a WebControl is treated as not found.
+				WebControl wc = Page.FindControl(ep.ControlLink) as WebControl;
 				
 				// if we can't find the control throw it
 				if(wc==null)
-					throw new ArgumentNullException("The control doesn't exist or the value that should be a control on the page is invalid", "OverlibPopup.ControlLink");
+					throw new ArgumentNullException("OverlibPopup.ControlLink", "The control doesn't exist or the value that should be a control on the page is invalid");
 				
 				// Only exact Label instances get the link-like styling; subclasses do not.
 				if(wc.GetType()==typeof(Label))
@@ -245,8 +247,9 @@ namespace OverLibWrapper
 				if(!check)
 				{
 					wc.Attributes.Add(setter, ep.PopupString());
-					// The hide handler is always onmouseout, whatever event shows the popup.
-					wc.Attributes.Add("onmouseout", ep.CloseString());
+					// The hide handler is always onmouseout, whatever event shows the popup, and goes
+					// in front of the control's own onmouseout handler.
+					wc.Attributes.Add("onmouseout", ep.CloseString() + wc.Attributes["onmouseout"]);
 					// Clears the native tooltip so the browser does not show it together with the
 					// popup.
 					wc.ToolTip = "";

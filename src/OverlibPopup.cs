@@ -2,6 +2,7 @@ using System;
 using System.Text;
 
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.Windows.Forms;
@@ -49,7 +50,7 @@ namespace OverLibWrapper
 		#region occ
 
 		/// <summary>
-		/// Not serialized; after deserialization the field is not rebuilt by any constructor.
+		/// Not serialized; OnDeserialized rebuilds it from the commands string.
 		/// </summary>
 		[
 		NonSerialized
@@ -71,8 +72,8 @@ namespace OverLibWrapper
 		#endregion
 		#region Constructor
 		/// <summary>
-		/// This constructor assigns _tipCommands directly, so the internal command collection stays
-		/// empty until Commands is set.
+		/// This constructor assigns _tipCommands directly, without rewriting it, and fills the
+		/// internal command collection from it.
 		/// </summary>
 		public OverlibPopup(string text, string commands, string wbc, ControlEventType eventtype)
 		{
@@ -80,6 +81,14 @@ namespace OverLibWrapper
 			this._tipCommands	= commands;
 			this._controlLink	= wbc;
 			this._controlEvent	= eventtype;
+			this._occ.AddRange(OverlibCommands.ParseCommandString(commands));
+		}
+
+		[OnDeserialized]
+		private void OnDeserialized(StreamingContext context)
+		{
+			this._occ = new OverlibCommandCollection();
+			this._occ.AddRange(OverlibCommands.ParseCommandString(_tipCommands));
 		}
 		#endregion
 
@@ -362,14 +371,13 @@ namespace OverLibWrapper
 			OverlibPopup other = obj as OverlibPopup;
 			if(other == null)
 				return false;
-			// Compares text and commands ignoring case, while GetHashCode uses case-sensitive
-			// text, so equal objects can hash differently.
+			// Compares text and commands ignoring case, as GetHashCode does.
 			return ((string.Compare(other.Text, this._tipText, true)==0) && (string.Compare( other.Commands, this._tipCommands, true)==0));
 		}
 
 		public override int GetHashCode()
 		{
-			return this._tipText.GetHashCode() ^ this._occ.GetHashCode();
+			return this._tipText.ToUpper().GetHashCode() ^ this._tipCommands.ToUpper().GetHashCode();
 		}
 		#endregion
 		#endregion
@@ -397,6 +405,11 @@ namespace OverLibWrapper
 				};
 			
 			return TypeDescriptor.GetProperties(value, attributes).Sort(propOrder);
+		}
+
+		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+		{
+			return destinationType == typeof(InstanceDescriptor) || base.CanConvertTo(context, destinationType);
 		}
 
 		public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)

@@ -136,6 +136,7 @@ namespace OverLibWrapper
 
 		protected override void OnPreRender(EventArgs e)
 		{
+			base.OnPreRender(e);
 			string OverlibLocation = "";
 			OverlibLocation = ConfigurationSettings.AppSettings["overLIBLocation"];
 			// A missing or blank setting stops the page, because every script src is built from
@@ -147,7 +148,8 @@ namespace OverLibWrapper
 			// Register the Overlib javascript if need be  
 			string OverlibScriptLocation = "overLIBScripts" ; 
 			// The key is shared across the whole page, so with several anchors only the first one
-			// to reach PreRender writes the overDiv element and the script tags.
+			// to reach PreRender writes the overDiv element and the core script tags. Each plug-in
+			// script has its own key, so every anchor's plug-ins are written once.
 			if (this.Page.IsClientScriptBlockRegistered( OverlibScriptLocation ) == false) 
 			{ 
 				StringBuilder csb = new StringBuilder(""); 
@@ -160,11 +162,12 @@ namespace OverLibWrapper
 				csb.Append("\n<script type=\"text/javascript\" language=\"Javascript\" src=\"" + OverlibLocation + "overlib.js\"></script>");  
 				// hideform js?
 				csb.Append("\n<script type=\"text/javascript\" language=\"Javascript\" src=\"" + OverlibLocation + "overlib_hideform.js\"></script>"); 
-				// plugins?
-				foreach (string item in al)
-					csb.Append("\n<script type=\"text/javascript\" language=\"javascript\" src=\""+ OverlibLocation + item + "\"></script>");
 				this.Page.RegisterClientScriptBlock(OverlibScriptLocation, csb.ToString() ); 
 			}
+			// plugins?
+			foreach (string item in al)
+				if (!this.Page.IsClientScriptBlockRegistered(item))
+					this.Page.RegisterClientScriptBlock(item, "\n<script type=\"text/javascript\" language=\"javascript\" src=\""+ OverlibLocation + item + "\"></script>");
 		}
 
 

@@ -71,6 +71,11 @@ namespace OverLibWrapper.Collections
 			if (sourceType == typeof(string)) return true;
 			else return base.CanConvertFrom(context, sourceType);
 		}
+		public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType) 
+		{
+			if (destinationType == typeof(InstanceDescriptor)) return true;
+			else return base.CanConvertTo(context, destinationType);
+		}
 		public override 
 			object ConvertTo(ITypeDescriptorContext context, 
 			System.Globalization.CultureInfo culture, 

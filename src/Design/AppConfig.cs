@@ -2,6 +2,7 @@ namespace OverLibWrapper.Design
 {
     using System;
     using System.Configuration;
+    using System.IO;
     using System.Reflection;
     using System.Web;
     using System.Xml;
@@ -112,11 +113,11 @@ namespace OverLibWrapper.Design
             }
 
             // The key is pasted into a single-quoted XPath literal, so a key holding an apostrophe
-            // breaks the query. The leading // searches the whole document, not just appSettings.
+            // breaks the query. The search stays inside appSettings.
             try
             {
                 // select the 'add' element that contains the key
-                XmlElement elem = (XmlElement)this.node.SelectSingleNode("//add[@key='" + key + "']");
+                XmlElement elem = (XmlElement)this.node.SelectSingleNode("add[@key='" + key + "']");
 
                 if (elem != null)
                 {
@@ -173,7 +174,7 @@ namespace OverLibWrapper.Design
             }
 
             // select the 'add' element that contains the key
-            XmlElement elem = (XmlElement)this.node.SelectSingleNode("//add[@key='" + key + "']");
+            XmlElement elem = (XmlElement)this.node.SelectSingleNode("add[@key='" + key + "']");
 
             if (elem != null)
             {
@@ -205,7 +206,7 @@ namespace OverLibWrapper.Design
             }
             
             // select the 'add' element that contains the key
-            XmlElement elem = (XmlElement)this.node.SelectSingleNode("//add[@key='" + key + "']");
+            XmlElement elem = (XmlElement)this.node.SelectSingleNode("add[@key='" + key + "']");
 
             if (elem != null)
             {
@@ -262,9 +263,8 @@ namespace OverLibWrapper.Design
                     throw new InvalidOperationException("appSettings section not found");
                 }
 
-                // A missing key, or a match outside appSettings, makes RemoveChild throw, and the
-                // method then returns false.
-                this.node.RemoveChild(this.node.SelectSingleNode("//add[@key='" + elementKey + "']"));
+                // A missing key makes RemoveChild throw, and the method then returns false.
+                this.node.RemoveChild(this.node.SelectSingleNode("add[@key='" + elementKey + "']"));
 
                 // save it to disk
                 SaveConfigDoc(cfgDoc, this._docName);
@@ -340,13 +340,13 @@ namespace OverLibWrapper.Design
         private XmlDocument LoadConfigDoc(XmlDocument cfgDoc)
         {
             // With lookup on, the name is worked out on every load. It is the entry assembly's
-            // name plus .exe.config, or web.config mapped through the current HTTP request, which
-            // fails outside a request.
+            // name plus .exe.config in the entry assembly's folder, or web.config mapped through
+            // the current HTTP request, which fails outside a request.
             if (this._findConfig)
             {
                 if (this.ConfigType == ConfigFileType.AppConfig)
                 {
-                    this._docName = Assembly.GetEntryAssembly().GetName().Name;
+                    this._docName = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), Assembly.GetEntryAssembly().GetName().Name);
                     this._docName += ".exe.config";
                 }
                 else

@@ -14,13 +14,15 @@ namespace OverLibWrapper.Design
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			OverlibCommandEditorDialog dialog = new OverlibCommandEditorDialog();
-			dialog.CommandString = (string)value;
-			// Cancelling or closing the dialog returns the original value unchanged.
-			if(dialog.ShowDialog() == DialogResult.OK)
-				return dialog.CommandString;
-			else
-				return value;
+			using(OverlibCommandEditorDialog dialog = new OverlibCommandEditorDialog())
+			{
+				dialog.CommandString = (string)value;
+				// Cancelling or closing the dialog returns the original value unchanged.
+				if(dialog.ShowDialog() == DialogResult.OK)
+					return dialog.CommandString;
+				else
+					return value;
+			}
 		}
 
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)

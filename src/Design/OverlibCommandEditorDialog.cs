@@ -338,6 +338,7 @@ namespace OverLibWrapper.Design
 
 			currentCommands.AddRange(OverlibCommands.ParseCommandString(commandTextBox.Text));
 
+			currentCommandListBox.Items.Clear();
 			for(int i=0;i<currentCommands.Count;i++)
 			{
 				currentCommandListBox.Items.Add(currentCommands[i].CommandName);
@@ -491,6 +492,15 @@ namespace OverLibWrapper.Design
 						this.availableCommandListBox.Items.Remove(oc.CommandName);
 		}
 
+		/// <summary>
+		/// Puts a removed command back in the available list when the displayed group offers it.
+		/// </summary>
+		private void MakeAvailable(OverlibCommand oc)
+		{
+			if((coreRadioButton.Checked ? coreCommands : pluginCommands).Contains(oc))
+				availableCommandListBox.Items.Add(oc.CommandName);
+		}
+
 		private void UpdateCurrentCommands(OverlibCommand oc)
 		{
 			//
@@ -582,6 +592,7 @@ namespace OverLibWrapper.Design
 						{	
 							errorLabel.Text = "You must provide a valid parameter input";
 							errorLabel.Visible = true;
+							return;
 						}
 						break;
 					case OverlibCommandType.Color:
@@ -592,6 +603,12 @@ namespace OverLibWrapper.Design
 							oc.CommandValues = new object[]{"'" + ColorComboBox.HexColorString + "'"};
 							ColorComboBox.SelectedIndex = 0;
 							ColorComboBox.Enabled = false;
+						}
+						else
+						{
+							errorLabel.Text = "You must provide a valid color input";
+							errorLabel.Visible = true;
+							return;
 						}
 						break;
 
@@ -675,7 +692,7 @@ namespace OverLibWrapper.Design
 						{
 							currentCommandListBox.Items.Remove(parent.CommandName);
 							currentCommands.Remove(parent);
-							availableCommandListBox.Items.Add(parent.CommandName);
+							MakeAvailable(parent);
 
 							// Iterates over a copy, because removing from currentCommands while
 							// enumerating it would invalidate the enumerator.
@@ -688,7 +705,7 @@ namespace OverLibWrapper.Design
 								{
 									currentCommandListBox.Items.Remove(oc.CommandName);
 									currentCommands.Remove(oc);
-									availableCommandListBox.Items.Add(oc.CommandName);
+									MakeAvailable(oc);
 								}
 							}
 						}
@@ -697,14 +714,14 @@ namespace OverLibWrapper.Design
 				// The selected command itself is removed whether or not the dependency prompt ran.
 				currentCommands.Remove(removeCommand);
 
-				availableCommandListBox.Items.Add(removeCommand.CommandName);
+				MakeAvailable(removeCommand);
 				currentCommandListBox.Items.Remove(removeCommand.CommandName);
 			}
 			else
 			{
 				currentCommands.Remove(removeCommand);
 
-				availableCommandListBox.Items.Add(removeCommand.CommandName);
+				MakeAvailable(removeCommand);
 				currentCommandListBox.Items.Remove(removeCommand.CommandName);
 			}
 
@@ -721,6 +738,10 @@ namespace OverLibWrapper.Design
 				return;
 
 			OverlibCommand oc = currentCommands[currentCommandListBox.SelectedIndex];
+
+			// A flag takes no arguments.
+			if(oc.CommandType == OverlibCommandType.Flag)
+				return;
 			
 			//
 			//  update the command arguments
@@ -814,6 +835,9 @@ namespace OverLibWrapper.Design
 				//
 				if(availableCommandListBox.SelectedIndex != -1)
 					availableCommandListBox.SelectedIndex = -1;
+
+				// Only the input that fits the selected command stays enabled.
+				DisableControls();
 					
 				// Add stays off while a current command is selected, so a selection in only one
 				// list drives the buttons.
@@ -824,6 +848,10 @@ namespace OverLibWrapper.Design
 				// cmdTable returns the shared template. The instance holding the user's values is
 				// the matching entry in currentCommands, found through IndexOf.
 				OverlibCommand tempCommand = (OverlibCommand)cmdTable[currentCommandListBox.SelectedItem.ToString().ToLower()];
+				// USEOVERTWO, the flag that PUID, IDALERT, CAPALIGN and TEXTALIGN bring in, is in no
+				// table and has no input.
+				if(tempCommand == null)
+					return;
 				tempCommand = currentCommands[currentCommands.IndexOf(tempCommand)];
 
 				if(tempCommand.CommandType != OverlibCommandType.Flag)

@@ -17,6 +17,7 @@ namespace OverLibWrapper.Design
 	{
 		private Table _table = null;
 		private string originalText;
+		private string endText = "";
 		private StringBuilder text = new StringBuilder("");
 		private bool _hasHTML = false;
 		private bool _hasInnerPopups = false;
@@ -43,9 +44,9 @@ namespace OverLibWrapper.Design
 				_hasHTML = true;
 			}
 			text = new StringBuilder("");
-			// Prepends the kept plain text to the rendered markup in the writer's own builder.
-			// originalText "Hi" and a table give "Hi\n<table>...".
-			text = stringWriter.GetStringBuilder().Insert(0, originalText + "\n");
+			// Puts the kept plain text around the rendered markup in the writer's own builder.
+			// originalText "Hi", a table and endText "Bye" give "Hi\n<table>...</table>Bye".
+			text = stringWriter.GetStringBuilder().Insert(0, originalText + "\n").Append(endText);
 			this.stringWriter.Close();
 			return text.ToString();
 		}
@@ -183,6 +184,7 @@ namespace OverLibWrapper.Design
 			string _text = "";
 			int count = 0;
 			int trCounter = 0;
+			ArrayList rowStarts = new ArrayList();
 
 			ArrayList parsers = new ArrayList();
 			// This is greedy, so content is everything before the last <table. "Intro<table
@@ -199,7 +201,6 @@ namespace OverLibWrapper.Design
 				{
 					MatchCollection mc = r.Matches(content);
 					int j = 0;
-					int tdCounter = 0;
 
 					foreach(Match m in mc)
 					{
@@ -230,13 +231,15 @@ namespace OverLibWrapper.Design
 									tr.Attributes.Add(key, rowAttribs[key].ToString());
 								}
 								_table.Rows.Add(tr);
+								rowStarts.Add(m.Index);
 								trCounter++;
 								break;
 							case 2:
-								// Assumes every row has the same number of cells. 6 cells over 3
-								// rows gives 2 per row, filled in row order. Cells with no row tag
-								// divide by zero.
-								int columns = mc.Count / trCounter;
+								// A cell goes in the last row that opens before it, so rows may
+								// hold different numbers of cells. Cells with no row tag have no
+								// row to go in.
+								while(j + 1 < rowStarts.Count && (int)rowStarts[j + 1] < m.Index)
+									j++;
 								Hashtable tableAttribs = GetAttributes(m);
 								TableCell tc = new TableCell();
 								foreach(string key in tableAttribs.Keys)
@@ -247,12 +250,6 @@ namespace OverLibWrapper.Design
 									tc.Text = m.Groups["content"].ToString().Trim();
 
 								_table.Rows[j].Cells.Add(tc);
-								tdCounter++;
-								if(tdCounter == columns)
-								{
-									j++;
-									tdCounter = 0;
-								}
 								break;
 							case 3:
 								if(m.Groups["content"].ToString().Trim().Length != 0)
@@ -280,6 +277,7 @@ namespace OverLibWrapper.Design
 			this.stringWriter.Close();
 
 			sb.Append(_text);
+			endText = _text;
 			this.text = sb;
 
 			_hasHTML = true;

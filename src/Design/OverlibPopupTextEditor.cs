@@ -17,15 +17,17 @@ namespace OverLibWrapper.Design
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
 			string currentText = (string)value;
-			OverlibPopupTextEditorDialog dialog = new OverlibPopupTextEditorDialog();
-			dialog.PopupText = currentText;
-			// Cancelling or closing the dialog returns the original value unchanged.
-			if(dialog.ShowDialog() == DialogResult.OK)
+			using(OverlibPopupTextEditorDialog dialog = new OverlibPopupTextEditorDialog())
 			{
-				return dialog.PopupText;
+				dialog.PopupText = currentText;
+				// Cancelling or closing the dialog returns the original value unchanged.
+				if(dialog.ShowDialog() == DialogResult.OK)
+				{
+					return dialog.PopupText;
+				}
+				else
+					return value;
 			}
-			else
-				return value;
 		}
 
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)

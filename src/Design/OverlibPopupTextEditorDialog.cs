@@ -143,10 +143,11 @@ namespace OverLibWrapper.Design
 			set
 			{
 				// Once parsing has found a table, Add Table is disabled because the builder keeps
-				// only one table.
+				// only one table. Add Row needs a table.
 				this.PopupRichTextBox.Text = optb.ParseText(value);
 				if(optb.HasHTML)
 					this.addTableButton.Enabled = false;
+				this.addRowButton.Enabled = optb.HasHTML;
 			}
 		}
 		
@@ -170,11 +171,12 @@ namespace OverLibWrapper.Design
 			PopupRichTextBox.Text = optb.PopupText();
 			// AddTable does nothing once a table exists.
 			this.addTableButton.Enabled = false;
+			this.addRowButton.Enabled = true;
 		}
 
 		private void addRowButton_Click(object sender, System.EventArgs e)
 		{
-			// Needs a table from Add Table or from the parsed text, otherwise AddTableRow throws.
+			// Enabled only once Add Table or the parsed text has given a table.
 			optb.AddTableRow();
 			PopupRichTextBox.Text = "";
 			PopupRichTextBox.Text = optb.PopupText();

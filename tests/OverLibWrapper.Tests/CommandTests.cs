@@ -4,7 +4,8 @@ using OverLibWrapper;
 using OverLibWrapper.Collections;
 using Xunit;
 
-// The command model keeps shared command instances whose values parsing changes.
+// The dialogs share one message loop, and OverlibPopup.AddCommand and the command dialog store
+// values on the shared command instances.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace OverLibWrapper.Tests
@@ -22,6 +23,12 @@ namespace OverLibWrapper.Tests
 		public void ParsesAndWritesBack()
 		{
 			Assert.Equal("STICKY,WIDTH,200,CAPTION,'Hi'", Parse("STICKY,WIDTH,200,CAPTION,'Hi'").ToString());
+
+			// Each result keeps its own values.
+			OverlibCommandCollection first = Parse("WIDTH,100");
+			Assert.Equal("WIDTH,100", Parse("WIDTH,100,WIDTH,200").ToString());
+			Parse("WIDTH,300");
+			Assert.Equal("WIDTH,100", first.ToString());
 		}
 
 		[Fact]
@@ -31,6 +38,7 @@ namespace OverLibWrapper.Tests
 			Assert.Equal(2, occ.Count);
 			Assert.Equal(new object[]{"STICKY", "LEFT"}, occ[0].CommandValues);
 			Assert.Equal("SETON,STICKY,LEFT,WIDTH,200", occ.ToString());
+			Assert.Equal("STICKY,SETON", Parse("STICKY,SETON").ToString());
 		}
 
 		[Fact]
@@ -40,6 +48,7 @@ namespace OverLibWrapper.Tests
 			Assert.Equal(3, occ.Count);
 			Assert.Equal(new object[]{"1", "2"}, occ[0].CommandValues);
 			Assert.Equal("PADX,1,2,STICKY,LEFT", occ.ToString());
+			Assert.Equal("STICKY,WIDTH", Parse("STICKY,WIDTH").ToString());
 		}
 
 		[Fact]
@@ -79,11 +88,11 @@ namespace OverLibWrapper.Tests
 			OverlibCommands.CheckForDependencies(occ);
 			Assert.Equal("SHADOW,SHADOWX,5,STICKY,FOLLOWSCROLL", occ.ToString());
 
-			// A core command gets Empty in front, which the string leaves out.
-			occ = Parse("WIDTH,100");
+			// Commands with no parent get nothing in front.
+			occ = Parse("WIDTH,100,LEFT");
 			OverlibCommands.CheckForDependencies(occ);
-			Assert.True(occ[0].IsEmpty);
-			Assert.Equal("WIDTH,100", occ.ToString());
+			Assert.Equal(2, occ.Count);
+			Assert.Equal("WIDTH,100,LEFT", occ.ToString());
 		}
 
 		[Fact]
@@ -134,7 +143,9 @@ namespace OverLibWrapper.Tests
 
 			Assert.Equal(200, new OverlibCommand("WIDTH", OverlibCommandType.Number, 200).CommandIntValue);
 			Assert.Equal(new int[]{int.MinValue}, new OverlibCommand("WIDTH", OverlibCommandType.Number, "x").CommandIntValues);
-			Assert.Empty(new OverlibCommand("SNAPX", OverlibCommandType.Number, OverlibCommandLevel.Core).CommandIntValues);
+			OverlibCommand snap = new OverlibCommand("SNAPX", OverlibCommandType.Number, OverlibCommandLevel.Core);
+			Assert.Empty(snap.CommandIntValues);
+			Assert.Equal(int.MinValue, snap.CommandIntValue);
 		}
 
 		[Fact]

@@ -147,6 +147,12 @@ namespace OverLibWrapper.Tests
 				Get<Button>(dialog, "updateButton").PerformClick();
 				Assert.Equal("WIDTH,300,LEFT", dialog.CommandString);
 
+				// A flag keeps no value.
+				Select(dialog, "LEFT");
+				Get<Button>(dialog, "updateButton").PerformClick();
+				Assert.Equal("WIDTH,300,LEFT", dialog.CommandString);
+
+				Select(dialog, "WIDTH");
 				Get<Button>(dialog, "removeButton").PerformClick();
 				Assert.Equal("LEFT", dialog.CommandString);
 				Assert.Equal(1, Count(Get<ListBox>(dialog, "availableCommandListBox"), "WIDTH"));
@@ -163,6 +169,12 @@ namespace OverLibWrapper.Tests
 				Label error = Get<Label>(dialog, "errorLabel");
 				Assert.True(error.Visible);
 				Assert.Equal("You must provide a valid parameter input", error.Text);
+
+				// Nor is a colour command added without a colour.
+				Add(dialog, "FGCOLOR", null);
+				Assert.Equal("You must provide a valid color input", error.Text);
+				Assert.Equal("", dialog.CommandString);
+				AssertInStep(dialog);
 			}
 		}
 
@@ -183,6 +195,15 @@ namespace OverLibWrapper.Tests
 				colors.SelectedIndex = colors.IndexOfColor("Blue");
 				Get<Button>(dialog, "updateButton").PerformClick();
 				Assert.Equal("FGCOLOR,'#0000FF'", dialog.CommandString);
+
+				// A text command selected next takes the typed text.
+				Add(dialog, "CAPTION", "x");
+				Select(dialog, "FGCOLOR");
+				Select(dialog, "CAPTION");
+				Assert.False(colors.Enabled);
+				Get<TextBox>(dialog, "inputTextBox").Text = "y";
+				Get<Button>(dialog, "updateButton").PerformClick();
+				Assert.Equal("FGCOLOR,'#0000FF',CAPTION,'y'", dialog.CommandString);
 			}
 		}
 
@@ -219,6 +240,11 @@ namespace OverLibWrapper.Tests
 				Get<TextBox>(dialog, "inputTextBox").Text = "7";
 				Get<Button>(dialog, "updateButton").PerformClick();
 				Assert.Equal("WIDTH,100,SHADOW,SHADOWX,7", dialog.CommandString);
+
+				Add(dialog, "PUID", null);
+				Select(dialog, "USEOVERTWO");
+				Assert.Equal("WIDTH,100,SHADOW,SHADOWX,7,USEOVERTWO,PUID", dialog.CommandString);
+				AssertInStep(dialog);
 			}
 		}
 
@@ -227,6 +253,7 @@ namespace OverLibWrapper.Tests
 		{
 			using(OverlibCommandEditorDialog dialog = Open("SHADOW,SHADOWX,5,SHADOWY,6,WIDTH,100"))
 			{
+				Get<RadioButton>(dialog, "pluginRadioButton").Checked = true;
 				RemoveFamily(dialog, "SHADOWX");
 				Assert.Equal("WIDTH,100", dialog.CommandString);
 				AssertInStep(dialog);
@@ -245,13 +272,16 @@ namespace OverLibWrapper.Tests
 		[Fact]
 		public void TextEditorBuildsATableAfterTheText()
 		{
+			bool addRow = true;
 			OnNextForm(delegate(Form form)
 			{
+				addRow = Get<Button>(form, "addRowButton").Enabled;
 				Get<Button>(form, "addTableButton").PerformClick();
 				Get<Button>(form, "addRowButton").PerformClick();
 				Get<Button>(form, "okButton").PerformClick();
 			});
 			Assert.Equal("Intro<table><tr></tr></table>", new OverlibPopupTextEditor().EditValue(null, null, "Intro"));
+			Assert.False(addRow);
 		}
 
 		[Fact]

@@ -79,12 +79,18 @@ namespace OverLibWrapper.Tests
 				"src=\"/ol/overlib_hideform.js\"", "src=\"/ol/overlib_shadow.js\"",
 				"<span id=\"lbl\" onmouseover=\"overlib('It\\'s here',SHADOW,CAPTION,'Hi');\" onmouseout=\"nd();\"");
 			Assert.Contains("background-color:Beige;color:Blue;text-decoration:underline;", html);
+
+			// A control made in code joins the page it is given.
+			html = Render(site, "<script runat=\"server\">void Page_Load(object s, EventArgs e) { new OverlibPageControl(this).Tips.Add(" +
+				"new OverlibPopup(\"Coded\", \"\", \"tb\", ControlEventType.OnMouseOver)); }</script><asp:TextBox id=\"tb\" runat=\"server\" />");
+			Assert.Contains("onmouseover=\"overlib('Coded');\"", html);
 		}
 
 		[Fact]
 		public void AnchorRendersAPopupLink()
 		{
-			string html = Render(site, "<ol:OverlibPopupAnchor id=\"a1\" runat=\"server\" Title=\"Help\" Href=\"help.htm\" " +
+			string html = Render(site, "<ol:OverlibPopupAnchor id=\"a0\" runat=\"server\" Title=\"First\" OverlibCommands=\"STICKY\" />" +
+				"<ol:OverlibPopupAnchor id=\"a1\" runat=\"server\" Title=\"Help\" Href=\"help.htm\" " +
 				"PopupText=\"It's here\" OverlibCommands=\"DRAGGABLE,CAPTION,'A'\" />");
 			InOrder(html, "<div id=\"overDiv\"", "src=\"/ol/overlib.js\"", "src=\"/ol/overlib_hideform.js\"",
 				"src=\"/ol/overlib_draggable.js\"",
@@ -94,7 +100,7 @@ namespace OverLibWrapper.Tests
 		[Fact]
 		public void PluginScriptsOfDefaultsAndPopupsAreListedOnce()
 		{
-			string html = Render(site,
+			string html = Render(site, "<ol:OverlibPopupAnchor id=\"a\" runat=\"server\" Title=\"A\" OverlibCommands=\"SHADOW\" />" +
 				"<ol:OverlibPageControl id=\"pc\" runat=\"server\" PageDefaults=\"SHADOW,DRAGGABLE\">" +
 				"<OverlibPopup Text=\"A\" Commands=\"SHADOWX,2\" ControlLink=\"tb1\" />" +
 				"<OverlibPopup Text=\"B\" Commands=\"FRAME,'top'\" ControlLink=\"tb2\" />" +

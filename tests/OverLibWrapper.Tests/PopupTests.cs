@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using OverLibWrapper;
@@ -46,8 +48,20 @@ namespace OverLibWrapper.Tests
 			Assert.Equal("STICKY,BORDER,3", popup.Commands);
 
 			popup.RemoveCommand(OverlibCommand.Sticky);
-			Assert.Single(popup.TipCommandCollection);
+			Assert.False(popup.TipCommandCollection.Contains(OverlibCommand.Sticky));
 			Assert.Equal("BORDER,3", popup.Commands);
+
+			// The constructor's commands, and those of a deserialized copy, stay.
+			popup = new OverlibPopup("Hi", "STICKY");
+			popup.AddCommand(OverlibCommand.Left);
+			Assert.Equal("STICKY,LEFT", popup.Commands);
+			BinaryFormatter formatter = new BinaryFormatter();
+			MemoryStream stream = new MemoryStream();
+			formatter.Serialize(stream, popup);
+			stream.Position = 0;
+			popup = (OverlibPopup)formatter.Deserialize(stream);
+			popup.AddCommand(OverlibCommand.Right);
+			Assert.Equal("STICKY,LEFT,RIGHT", popup.Commands);
 		}
 
 		[Fact]
@@ -86,6 +100,7 @@ namespace OverLibWrapper.Tests
 
 			TypeConverter converter = TypeDescriptor.GetConverter(popups);
 			Assert.True(converter.CanConvertFrom(null, typeof(string)));
+			Assert.True(converter.CanConvertTo(null, typeof(InstanceDescriptor)));
 			InstanceDescriptor descriptor = (InstanceDescriptor)converter.ConvertTo(null, null, popups, typeof(InstanceDescriptor));
 			OverlibPopupCollection copy = (OverlibPopupCollection)descriptor.Invoke();
 			Assert.Equal(2, copy.Count);

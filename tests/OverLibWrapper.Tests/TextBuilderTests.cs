@@ -35,9 +35,13 @@ namespace OverLibWrapper.Tests
 			Assert.Equal("Intro<table width=\"100\"><tr><td>A</td><td>B</td></tr><tr><td>C</td><td>D</td></tr></table>Tail", Flat(parsed));
 			Assert.True(builder.HasHTML);
 
-			// A row added afterwards keeps the text in front of the table.
+			// A row added afterwards keeps the text around the table.
 			builder.AddTableRow();
-			Assert.Equal("Intro<table width=\"100\"><tr><td>A</td><td>B</td></tr><tr><td>C</td><td>D</td></tr><tr></tr></table>", Flat(builder.PopupText()));
+			Assert.Equal("Intro<table width=\"100\"><tr><td>A</td><td>B</td></tr><tr><td>C</td><td>D</td></tr><tr></tr></table>Tail", Flat(builder.PopupText()));
+
+			// Rows may hold different numbers of cells.
+			string uneven = "<table><tr><td>A</td><td>B</td></tr><tr><td>C</td></tr></table>";
+			Assert.Equal(uneven, Flat(new OverlibPopupTextBuilder().ParseText(uneven)));
 		}
 
 		[Fact]
