@@ -277,14 +277,10 @@ namespace OverLibWrapper
 		private static Hashtable ToHashtable(string level)
 		{
 			Hashtable ht = new Hashtable();
-			
-			lock(occ)
-				if(occ.Count==0)
-					Initialize();
 
 			try
 			{
-				foreach(OverlibCommand oc in occ)
+				foreach(OverlibCommand oc in CommandCollection)
 				{
                     // The level match ignores case, and any unrecognised level falls through to
                     // "all" minus UseOverTwo. A null level throws inside the try and ends with a

@@ -183,7 +183,6 @@ namespace OverLibWrapper.Design
 			textWriter = new HtmlTextWriter(stringWriter);
 			string _text = "";
 			int count = 0;
-			int trCounter = 0;
 			ArrayList rowStarts = new ArrayList();
 
 			ArrayList parsers = new ArrayList();
@@ -232,7 +231,6 @@ namespace OverLibWrapper.Design
 								}
 								_table.Rows.Add(tr);
 								rowStarts.Add(m.Index);
-								trCounter++;
 								break;
 							case 2:
 								// A cell goes in the last row that opens before it, so rows may
