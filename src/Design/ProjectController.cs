@@ -36,24 +36,24 @@ namespace OverLibWrapper.Design
 			
 			foreach(object o in rscfilenames)
 			{
-				string releaseFilename = o as string;
-				StreamReader reader = GetResourceReader(releaseFilename);
+				string resourceName = o as string;
+				StreamReader reader = GetResourceReader(resourceName);
 				string textData = reader.ReadToEnd();
 				reader.Close();
 
 				// Resource names are dotted paths, so the second-to-last part is the file name.
 				// "OverLibWrapper.Scripts.overlib.js" with filetype ".js" gives overlib.js, so
 				// filetype must carry its leading dot.
-				string[] fileNames = releaseFilename.Split('.');
+				string[] fileNames = resourceName.Split('.');
 				int filePosition = (fileNames.Length - 2);
 
 				if(!Directory.Exists(currentProjectString))
 					Directory.CreateDirectory(currentProjectString);
-				string tempFile = currentProjectString + "\\" + fileNames[filePosition] + filetype;
-				StreamWriter writer = new StreamWriter(tempFile, false);
+				string targetFile = currentProjectString + "\\" + fileNames[filePosition] + filetype;
+				StreamWriter writer = new StreamWriter(targetFile, false);
 				writer.Write(textData);
 				writer.Close();
-				AddFileToProject(tempFile, directory);
+				AddFileToProject(targetFile, directory);
 			}
 			WriteWebConfigKey(directory, key, comment);
 			return true;
@@ -92,11 +92,11 @@ namespace OverLibWrapper.Design
 		protected ArrayList GetResourceFileNames(string extention)
 		{
 			ArrayList rscArray = new ArrayList();
-			string[] releaseFilenames = _owner.GetType().Assembly.GetManifestResourceNames();
+			string[] resourceNames = _owner.GetType().Assembly.GetManifestResourceNames();
 			if(extention.IndexOf(".", 0) != 0)
 				extention = "." + extention;
 
-			foreach(string s in releaseFilenames)
+			foreach(string s in resourceNames)
 			{
 				// Compares the last three characters, so only a dot plus two letters, such as .js,
 				// can match. A name shorter than three characters throws.
@@ -157,7 +157,6 @@ namespace OverLibWrapper.Design
 			try
 			{
 				EnvDTE.Project project = GetCurrentWebProject();
-				string projType = project.GetType().ToString();
 				EnvDTE.ProjectItem ctlProjItem = null;
 
 				foreach(EnvDTE.ProjectItem item in project.ProjectItems)
@@ -174,7 +173,7 @@ namespace OverLibWrapper.Design
 					if(Directory.Exists(GetCurrentWebProjectPath() + "\\" + toDirectory))
 						ctlProjItem = project.ProjectItems.AddFromDirectory(GetCurrentWebProjectPath() + "\\" + toDirectory);
 					else
-						ctlProjItem = project.ProjectItems.AddFolder(toDirectory, "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}");
+						ctlProjItem = project.ProjectItems.AddFolder(toDirectory, EnvDTE.Constants.vsProjectItemKindPhysicalFolder);
 				}
 				ctlProjItem.ProjectItems.AddFromFile(filename);
 			}
