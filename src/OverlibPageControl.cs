@@ -179,11 +179,11 @@ namespace OverLibWrapper
 
 			ArrayList plugins = CheckPluginList();
 
-			string regsb		= "overLIBScripts";
+			string scriptKey	= "overLIBScripts";
 			// The key limits the script block to one registration per page, even with several of
 			// these controls; a later control's defaults are then not emitted. Each plugin file
 			// has its own key, so every control's plugins are emitted once.
-			if(!this.Page.IsClientScriptBlockRegistered(regsb))
+			if(!this.Page.IsClientScriptBlockRegistered(scriptKey))
 			{
 				// all the javascript link definitions
 				StringBuilder sb = new StringBuilder("");
@@ -206,7 +206,7 @@ namespace OverLibWrapper
 				// link to the form fix page
 				sb.Append("\n<script type=\"text/javascript\" language=\"Javascript\" src=\"" + _overlibCoreLocation + "overlib_hideform.js\"></script>");
 
-				this.Page.RegisterClientScriptBlock(regsb, sb.ToString());
+				this.Page.RegisterClientScriptBlock(scriptKey, sb.ToString());
 			}
 
 			// link to the plugin files

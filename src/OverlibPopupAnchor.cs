@@ -137,20 +137,19 @@ namespace OverLibWrapper
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
-			string OverlibLocation = "";
-			OverlibLocation = ConfigurationSettings.AppSettings["overLIBLocation"];
+			string OverlibLocation = ConfigurationSettings.AppSettings["overLIBLocation"];
 			// A missing or blank setting stops the page, because every script src is built from
 			// this value.
 			if (OverlibLocation==null || OverlibLocation.Trim().Length == 0)
 				throw new ArgumentException( "The web.config setting for overLIBLocation is missing. Check web.config file for overLIBLocation entity", "overLIBLocation");
 			OverlibLocation += "/";
-			ArrayList al = this.CheckPluginList();
+			ArrayList plugins = this.CheckPluginList();
 			// Register the Overlib javascript if need be  
-			string OverlibScriptLocation = "overLIBScripts" ; 
+			string scriptKey = "overLIBScripts" ; 
 			// The key is shared across the whole page, so with several anchors only the first one
 			// to reach PreRender writes the overDiv element and the core script tags. Each plug-in
 			// script has its own key, so every anchor's plug-ins are written once.
-			if (this.Page.IsClientScriptBlockRegistered( OverlibScriptLocation ) == false) 
+			if (this.Page.IsClientScriptBlockRegistered( scriptKey ) == false) 
 			{ 
 				StringBuilder csb = new StringBuilder(""); 
 				csb.Append("<!-- © Example Author One http://www.author-one.example/web/overlib/ -->\n");
@@ -162,10 +161,10 @@ namespace OverLibWrapper
 				csb.Append("\n<script type=\"text/javascript\" language=\"Javascript\" src=\"" + OverlibLocation + "overlib.js\"></script>");  
 				// hideform js?
 				csb.Append("\n<script type=\"text/javascript\" language=\"Javascript\" src=\"" + OverlibLocation + "overlib_hideform.js\"></script>"); 
-				this.Page.RegisterClientScriptBlock(OverlibScriptLocation, csb.ToString() ); 
+				this.Page.RegisterClientScriptBlock(scriptKey, csb.ToString() ); 
 			}
 			// plugins?
-			foreach (string item in al)
+			foreach (string item in plugins)
 				if (!this.Page.IsClientScriptBlockRegistered(item))
 					this.Page.RegisterClientScriptBlock(item, "\n<script type=\"text/javascript\" language=\"javascript\" src=\""+ OverlibLocation + item + "\"></script>");
 		}
