@@ -43,7 +43,6 @@ namespace OverLibWrapper.Design
 				this.textWriter.Close();
 				_hasHTML = true;
 			}
-			text = new StringBuilder("");
 			// Puts the kept plain text around the rendered markup in the writer's own builder.
 			// originalText "Hi", a table and endText "Bye" give "Hi\n<table>...</table>Bye".
 			text = stringWriter.GetStringBuilder().Insert(0, originalText + "\n").Append(endText);
@@ -146,22 +145,17 @@ namespace OverLibWrapper.Design
 
 		private bool ParseContentsForInnerPopup(string contents)
 		{
-			bool _has = false;
+			bool hasInnerPopup = false;
 
-			int position = -1;
-			 position = contents.Trim().IndexOf("<a");
-			int end = contents.Trim().IndexOf("/a>");
 			int overlibPosition = contents.Trim().IndexOf("overlib2(");
 			if(overlibPosition > -1)
-				_has = true;
+				hasInnerPopup = true;
 
-			return _has;
+			return hasInnerPopup;
 		}
 
 		private string ParseInputString(string input)
 		{
-			string inputText = input;
-			string[] rows = inputText.Split(' ');
 			StringBuilder sb = new StringBuilder();
 			int tablePosition = input.IndexOf("<table");
 			if(tablePosition == -1)
@@ -181,7 +175,7 @@ namespace OverLibWrapper.Design
 			StringBuilder sb = new StringBuilder("");
 			stringWriter = new StringWriter(sb);
 			textWriter = new HtmlTextWriter(stringWriter);
-			string _text = "";
+			string trailingText = "";
 			int count = 0;
 			ArrayList rowStarts = new ArrayList();
 
@@ -251,7 +245,7 @@ namespace OverLibWrapper.Design
 								break;
 							case 3:
 								if(m.Groups["content"].ToString().Trim().Length != 0)
-									_text = m.Groups["content"].ToString().Trim();
+									trailingText = m.Groups["content"].ToString().Trim();
 								break;
 						}
 					}
@@ -274,8 +268,8 @@ namespace OverLibWrapper.Design
 			this.textWriter.Close();
 			this.stringWriter.Close();
 
-			sb.Append(_text);
-			endText = _text;
+			sb.Append(trailingText);
+			endText = trailingText;
 			this.text = sb;
 
 			_hasHTML = true;
