@@ -242,8 +242,7 @@ namespace OverLibWrapper {
 				else {
 					string[] returnVal = new string[ _values.Length ];
 					if ( _values.Length == 1 ) {
-						string[] sa = {CommandTextValue};
-						return sa;
+						return new string[] {CommandTextValue};
 					}
 					else {
 						Array.Copy ( _values, 0, returnVal, 0, returnVal.Length );
@@ -291,14 +290,12 @@ namespace OverLibWrapper {
 					int count;
 					
 					if ( _values.Length == 1 ) {
-						int[] intArray = { CommandIntValue };
-						return intArray;
+						return new int[] { CommandIntValue };
 					}
 					else {
 						count = 0;
 						foreach ( object o in _values ) {
-							int val = Convert.ToInt32( o.ToString() );
-							returnVal[ count++ ] = val;
+							returnVal[ count++ ] = Convert.ToInt32( o.ToString() );
 						}
 						return returnVal;
 					}
@@ -1268,7 +1265,7 @@ namespace OverLibWrapper {
 			
 			// exclusive
 			exclusive  =  new OverlibCommand( "EXCLUSIVE", OverlibCommandType.Flag , OverlibCommandLevel.PlugIn, Empty , false );
-			// Its parent is read through the Exclusive property, so line 1125 must run first.
+			// Its parent is read through the Exclusive property, so the line above must run first.
 			exclusiveStatus  = new OverlibCommand( "EXCLUSIVESTATUS", OverlibCommandType.QText, OverlibCommandLevel.PlugIn, Exclusive, false );
 			exclusiveOverride  = new OverlibCommand( "EXCLUSIVEOVERRIDE", OverlibCommandType.Flag, OverlibCommandLevel.PlugIn);
 

@@ -400,7 +400,7 @@ namespace OverLibWrapper
 							}
 						}
 					
-						ocs.CommandValues = values.ToArray(typeof(object)) as object[];
+						ocs.CommandValues = values.ToArray();
 					
 						// Skips past the command and the values it consumed so they are not parsed
 						// as commands.

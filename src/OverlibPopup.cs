@@ -298,7 +298,7 @@ namespace OverLibWrapper
 		public bool IsEmpty
 		{
 			get
-			{ return (_tipText.Trim().Length == 0 && _tipCommands.Trim().Length == 0) ? true : false;}
+			{ return (_tipText.Trim().Length == 0 && _tipCommands.Trim().Length == 0);}
 		}
 		#endregion
 		#region CloseString
