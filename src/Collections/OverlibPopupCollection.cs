@@ -89,9 +89,9 @@ namespace OverLibWrapper.Collections
 					typeof(OverlibPopupCollection).GetConstructor 
 					(new Type[]{typeof(ICollection) });
 
-				OverlibPopupCollection slices = (OverlibPopupCollection)value;
+				OverlibPopupCollection popups = (OverlibPopupCollection)value;
 
-				return new InstanceDescriptor(ci, new object[]{slices.OverlibCollection()});
+				return new InstanceDescriptor(ci, new object[]{popups.OverlibCollection()});
 			}
 			else 
 				// Default method call.

@@ -556,8 +556,8 @@ namespace OverLibWrapper.Design
 
 			// cmdTable is keyed by lower-case command name, so list entries are lowercased before
 			// lookup.
-			string temp = availableCommandListBox.SelectedItem.ToString().ToLower();
-			OverlibCommand oc = (OverlibCommand)cmdTable[temp];
+			string cmdName = availableCommandListBox.SelectedItem.ToString().ToLower();
+			OverlibCommand oc = (OverlibCommand)cmdTable[cmdName];
 
 			//
 			//  check for flags
@@ -574,14 +574,11 @@ namespace OverLibWrapper.Design
 					case OverlibCommandType.Number:
 						if(inputTextBox.Text.Trim().Length != 0)
 						{
-							object[] values = null;
-							
 							// Special-case commands take several comma-separated arguments. All
 							// others keep the raw text as one value.
 							if(oc.IsSpecialCase)
 							{
-								values = ParseText(inputTextBox.Text);
-								oc.CommandValues = values;
+								oc.CommandValues = ParseText(inputTextBox.Text);
 							}
 							else
 								oc.CommandValues = new object[]{inputTextBox.Text};
@@ -624,7 +621,7 @@ namespace OverLibWrapper.Design
 			{
 				// The name was lowercased for the table lookup. It is upper-cased here to match
 				// the list entry, which relies on command names being listed in upper case.
-				availableCommandListBox.Items.Remove(temp.ToUpper());
+				availableCommandListBox.Items.Remove(cmdName.ToUpper());
 				currentCommandListBox.Items.Add(oc.CommandName);
 			}
 			else
@@ -847,21 +844,21 @@ namespace OverLibWrapper.Design
 
 				// cmdTable returns the shared template. The instance holding the user's values is
 				// the matching entry in currentCommands, found through IndexOf.
-				OverlibCommand tempCommand = (OverlibCommand)cmdTable[currentCommandListBox.SelectedItem.ToString().ToLower()];
+				OverlibCommand selectedCommand = (OverlibCommand)cmdTable[currentCommandListBox.SelectedItem.ToString().ToLower()];
 				// USEOVERTWO, the flag that PUID, IDALERT, CAPALIGN and TEXTALIGN bring in, is in no
 				// table and has no input.
-				if(tempCommand == null)
+				if(selectedCommand == null)
 					return;
-				tempCommand = currentCommands[currentCommands.IndexOf(tempCommand)];
+				selectedCommand = currentCommands[currentCommands.IndexOf(selectedCommand)];
 
-				if(tempCommand.CommandType != OverlibCommandType.Flag)
+				if(selectedCommand.CommandType != OverlibCommandType.Flag)
 				{
-					if(tempCommand.CommandType == OverlibCommandType.Color)
+					if(selectedCommand.CommandType == OverlibCommandType.Color)
 					{
 						//
 						//  get the color based on the text value
 						//
-						Color color = HexColorUtil.HexToColor(RemoveQuotes(tempCommand.CommandTextValue));
+						Color color = HexColorUtil.HexToColor(RemoveQuotes(selectedCommand.CommandTextValue));
 
 						//
 						//  get the known color
@@ -883,7 +880,7 @@ namespace OverLibWrapper.Design
 							//
 							//  set text box text value
 							//
-							inputTextBox.Text = RemoveQuotes(tempCommand.CommandTextValue);
+							inputTextBox.Text = RemoveQuotes(selectedCommand.CommandTextValue);
 
 							//
 							//  enable inputbox for validating text
@@ -902,10 +899,10 @@ namespace OverLibWrapper.Design
 						string text = "";
 						// Only Text values are quoted in the string. QText and Number values are
 						// shown as stored.
-						if(tempCommand.CommandType == OverlibCommandType.Text)
-							text = RemoveQuotes(tempCommand.TextString);
+						if(selectedCommand.CommandType == OverlibCommandType.Text)
+							text = RemoveQuotes(selectedCommand.TextString);
 						else
-							text = tempCommand.TextString;
+							text = selectedCommand.TextString;
 
 						inputTextBox.Enabled = true;
 						inputTextBox.Text = text;
@@ -936,10 +933,7 @@ namespace OverLibWrapper.Design
 		/// </summary>
 		private bool CheckIsColor(string color)
 		{
-			bool test = false;
-			if(HexColorUtil.IsColor(color))
-				test = true;
-			return test;
+			return HexColorUtil.IsColor(color);
 		}
 		#endregion
 	}

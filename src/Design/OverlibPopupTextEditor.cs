@@ -16,10 +16,9 @@ namespace OverLibWrapper.Design
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			string currentText = (string)value;
 			using(OverlibPopupTextEditorDialog dialog = new OverlibPopupTextEditorDialog())
 			{
-				dialog.PopupText = currentText;
+				dialog.PopupText = (string)value;
 				// Cancelling or closing the dialog returns the original value unchanged.
 				if(dialog.ShowDialog() == DialogResult.OK)
 				{
