@@ -341,7 +341,7 @@ namespace OverLibWrapper
 			Hashtable commands = ToHashtable("all");
 
 			// destination collection
-			OverlibCommandCollection oc = new OverlibCommandCollection();
+			OverlibCommandCollection parsed = new OverlibCommandCollection();
 
 			for( int i = 0 ; i < cmds.Length ;)
 			{
@@ -409,13 +409,13 @@ namespace OverLibWrapper
 						
 					else i++;
 					
-					oc.Add(ocs);
+					parsed.Add(ocs);
 				}
 				else
 					i++;
 			}
 
-			return oc.ToArray();
+			return parsed.ToArray();
 		}
 		#endregion
 		/// <summary>
