@@ -210,9 +210,7 @@ namespace OverLibWrapper
 			}
 
 			// link to the plugin files
-			foreach(string s in plugins)
-				if(!this.Page.IsClientScriptBlockRegistered(s))
-					this.Page.RegisterClientScriptBlock(s, "\n<script type=\"text/javascript\" language=\"javascript\" src=\"" + _overlibCoreLocation + s + "\"></script>");
+			OverlibPopupAnchor.RegisterPluginScripts(this.Page, _overlibCoreLocation, plugins);
 
 			// iterate over the popups and assign them to the correct controls
 			foreach(OverlibPopup ep in this._tips)

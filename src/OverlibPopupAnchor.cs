@@ -164,9 +164,18 @@ namespace OverLibWrapper
 				this.Page.RegisterClientScriptBlock(scriptKey, csb.ToString() ); 
 			}
 			// plugins?
+			RegisterPluginScripts(this.Page, OverlibLocation, plugins);
+		}
+
+		/// <summary>
+		/// Each plug-in script is registered under its own file name, so a page writes it once
+		/// whichever anchors and page controls list it.
+		/// </summary>
+		internal static void RegisterPluginScripts(Page page, string location, ArrayList plugins)
+		{
 			foreach (string item in plugins)
-				if (!this.Page.IsClientScriptBlockRegistered(item))
-					this.Page.RegisterClientScriptBlock(item, "\n<script type=\"text/javascript\" language=\"javascript\" src=\""+ OverlibLocation + item + "\"></script>");
+				if (!page.IsClientScriptBlockRegistered(item))
+					page.RegisterClientScriptBlock(item, "\n<script type=\"text/javascript\" language=\"javascript\" src=\""+ location + item + "\"></script>");
 		}
 
 
